@@ -14,9 +14,9 @@ namespace Chapter03.COMandDLR {
 			object filename = @"c:\test.txt";
 			object readOnly = true;  object visible = false;
 			// Arguments are positional: third is ReadOnly, twelfth is Visible, so this opens the
-			// file editable and visible.
-			Document d = WordApplication.Documents.Open(ref filename,ref m,ref visible,
-				ref m,ref m,ref m,ref m,ref m,ref m,ref m,ref m,ref readOnly,ref m,ref m,ref m,ref m);
+			// file read-only and hidden.
+			Document d = WordApplication.Documents.Open(ref filename,ref m,ref readOnly,
+				ref m,ref m,ref m,ref m,ref m,ref m,ref m,ref m,ref visible,ref m,ref m,ref m,ref m);
 			Document doc;
 			object filename2 = @"c:\test.txt";
 			object readOnly2 = true;
