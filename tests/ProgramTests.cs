@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -44,6 +45,25 @@ namespace Tests
                 return process.ExitCode;
             }
         }
+
+        /// <summary>
+        /// Starts a service and returns once it has printed a line that says it is ready.
+        /// </summary>
+        internal static Process StartService(string fileName, string arguments, string ready)
+        {
+            Process process = Start(fileName, arguments);
+            string line;
+            while ((line = process.StandardOutput.ReadLine()) != null && !line.Contains(ready))
+            {
+            }
+            return process;
+        }
+
+        internal static void Stop(Process service)
+        {
+            service.Kill();
+            service.WaitForExit();
+        }
     }
 
     public class ConsoleProgramTests
@@ -70,6 +90,53 @@ namespace Tests
             string[] lines;
             Assert.Equal(0, Programs.Run("Debugging.exe", "", out lines));
             Assert.Empty(lines);
+        }
+    }
+
+    public class MemoryMappedReadTests
+    {
+        [Fact]
+        public void ReaderPrintsTheTextThatTheWriterPutInTheRegion()
+        {
+            string[] lines;
+            Assert.Equal(0, Programs.Run("MemoryMappedWrite.exe", "\"Hello from the writer\"", out lines));
+            Assert.Equal(new[] { "Hello from the writer" }, lines);
+        }
+
+        [Fact]
+        public void ReaderStartedAloneFailsWithFileNotFoundException()
+        {
+            string[] lines;
+            Assert.NotEqual(0, Programs.Run("MemoryMappedRead.exe", "", out lines));
+            Assert.Contains("System.IO.FileNotFoundException", lines[1]);
+        }
+    }
+
+    public class GetMovieCSharpTests
+    {
+        [Fact]
+        public void ClientPrintsFilmOneAsTheServiceReadsItFromItsData()
+        {
+            File.WriteAllText(Path.Combine(Programs.Folder, "Films.txt"), "2,Aliens\n1,The Abyss\n");
+            Process service = Programs.StartService("mono", "MovieService.exe", "Listening");
+            try
+            {
+                string[] lines;
+                Assert.Equal(0, Programs.Run("GetMovieCSharp.exe", "", out lines));
+                Assert.Equal(new[] { "{\"FilmID\":1,\"Title\":\"The Abyss\"}" }, lines);
+            }
+            finally
+            {
+                Programs.Stop(service);
+            }
+        }
+
+        [Fact]
+        public void ClientWithNoServiceRunningFailsWithWebException()
+        {
+            string[] lines;
+            Assert.NotEqual(0, Programs.Run("GetMovieCSharp.exe", "", out lines));
+            Assert.Contains("System.Net.WebException", lines[1]);
         }
     }
 }
