@@ -1,7 +1,11 @@
 using System;
+using System.Activities;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
+using Chapter6.HelloWF;
 using Xunit;
 
 namespace Tests
@@ -137,6 +141,36 @@ namespace Tests
             string[] lines;
             Assert.NotEqual(0, Programs.Run("GetMovieCSharp.exe", "", out lines));
             Assert.Contains("System.Net.WebException", lines[1]);
+        }
+    }
+
+    public class HelloWFTests
+    {
+        [Fact]
+        public void WorkflowWritesTheBookingAndSavesIt()
+        {
+            string[] lines;
+            Assert.Equal(0, Programs.Run("HelloWF.exe", "", out lines));
+            Assert.Equal(new[] { "Booking film", "Terminator", "showing on" }, lines.Take(3));
+            DateTime showingDate;
+            Assert.True(DateTime.TryParse(lines[3], out showingDate));
+            Assert.Equal(new[] { "number of tickets", "3" }, lines.Skip(4).Take(2));
+            Assert.Equal(new[] { "Saved booking", "Terminator" }, lines.Skip(lines.Length - 2));
+        }
+
+        [Fact]
+        public void InputThatIsNoArgumentOfTheWorkflowIsRejected()
+        {
+            Dictionary<string, object> inputs = new Dictionary<string, object> { { "Film", "Terminator" } };
+            Assert.Throws<ArgumentException>(() => WorkflowInvoker.Invoke(new Workflow1(), inputs));
+        }
+
+        [Fact]
+        public void FreeBookingPromotionMakesSomeBookingsFreeAndMostNot()
+        {
+            Dictionary<string, object> inputs = new Dictionary<string, object> { { "BookingReference", "Terminator" } };
+            int free = Enumerable.Range(0, 2000).Count(i => (bool)WorkflowInvoker.Invoke(new FreeBookingPromotion(), inputs)["FreeBooking"]);
+            Assert.InRange(free, 1, 100);
         }
     }
 }
