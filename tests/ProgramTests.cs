@@ -144,6 +144,31 @@ namespace Tests
         }
     }
 
+    public class WebRole1Tests
+    {
+        [Fact]
+        public void ExampleSavesTheFilmsAndReadsThemBackFromTheTable()
+        {
+            string root = Programs.Folder;
+            while (!File.Exists(Path.Combine(root, "package.json")))
+            {
+                root = Path.GetDirectoryName(root.TrimEnd('/'));
+            }
+            Process azurite = Programs.StartService(Path.Combine(root, "node_modules/.bin/azurite-table"),
+                "--tableHost 127.0.0.1 --tablePort 10002 --inMemoryPersistence --disableTelemetry", "successfully started");
+            try
+            {
+                string[] lines;
+                Assert.Equal(0, Programs.Run("WebRole1.Example.exe", "7 Alien 8 \"Blade Runner\"", out lines));
+                Assert.Equal(new[] { "7 Alien", "8 Blade Runner" }, lines);
+            }
+            finally
+            {
+                Programs.Stop(azurite);
+            }
+        }
+    }
+
     public class HelloWFTests
     {
         [Fact]
