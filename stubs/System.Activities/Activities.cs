@@ -39,9 +39,10 @@ namespace System.Activities
         internal IDictionary<string, object> Run(IDictionary<string, object> inputs)
         {
             List<Argument> arguments = Arguments();
-            foreach (string name in inputs.Keys.Where(name => !arguments.Any(a => a.IsIn && a.Name == name)))
+            string unknown = inputs.Keys.FirstOrDefault(name => !arguments.Any(a => a.IsIn && a.Name == name));
+            if (unknown != null)
             {
-                throw new ArgumentException("'" + name + "' is not an in-argument of " + GetType().Name + ".", "inputs");
+                throw new ArgumentException("'" + unknown + "' is not an in-argument of " + GetType().Name + ".", "inputs");
             }
             Scope scope = new Scope(null);
             foreach (Argument argument in arguments)

@@ -11,9 +11,15 @@ namespace System.Activities
         /// </summary>
         public string Expression { get; set; }
 
-        internal abstract bool IsIn { get; }
+        internal bool IsIn
+        {
+            get { return GetType().GetGenericTypeDefinition() == typeof(InArgument<>); }
+        }
 
-        internal abstract Type ArgumentType { get; }
+        internal Type ArgumentType
+        {
+            get { return GetType().GetGenericArguments()[0]; }
+        }
 
         /// <summary>
         /// The name in brackets, or null for a literal.
@@ -44,30 +50,11 @@ namespace System.Activities
     [ContentProperty("Expression")]
     public class InArgument<T> : Argument
     {
-        internal override bool IsIn
-        {
-            get { return true; }
-        }
-
-        internal override Type ArgumentType
-        {
-            get { return typeof(T); }
-        }
     }
 
     [ContentProperty("Expression")]
     public class OutArgument<T> : Argument
     {
-        internal override bool IsIn
-        {
-            get { return false; }
-        }
-
-        internal override Type ArgumentType
-        {
-            get { return typeof(T); }
-        }
-
         public void Set(CodeActivityContext context, T value)
         {
             context.Scope[Name] = value;
