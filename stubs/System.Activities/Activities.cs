@@ -26,7 +26,7 @@ namespace System.Activities
         internal virtual void Run(Scope parent)
         {
             List<Argument> arguments = Arguments();
-            IDictionary<string, object> outputs = Run(arguments.Where(a => a.IsIn && a.Expression != null).ToDictionary(a => a.Name, a => a.Evaluate(parent)));
+            IDictionary<string, object> outputs = Run(arguments, arguments.Where(a => a.IsIn && a.Expression != null).ToDictionary(a => a.Name, a => a.Evaluate(parent)));
             foreach (Argument argument in arguments.Where(a => !a.IsIn && a.Reference != null))
             {
                 parent.Set(argument.Reference, outputs[argument.Name]);
@@ -38,7 +38,11 @@ namespace System.Activities
         /// </summary>
         internal IDictionary<string, object> Run(IDictionary<string, object> inputs)
         {
-            List<Argument> arguments = Arguments();
+            return Run(Arguments(), inputs);
+        }
+
+        private IDictionary<string, object> Run(List<Argument> arguments, IDictionary<string, object> inputs)
+        {
             string unknown = inputs.Keys.FirstOrDefault(name => !arguments.Any(a => a.IsIn && a.Name == name));
             if (unknown != null)
             {
