@@ -105,9 +105,9 @@ namespace Chapter6.HelloWF
 
             Stream manifestResourceStream = typeof(Workflow1).Assembly.GetManifestResourceStream(resourceName);
 
-            XmlReader reader = null;
+            XmlReader xmlReader = null;
 
-            XamlReader reader2 = null;
+            XamlReader xamlReader = null;
 
             XamlObjectWriter writer = null;
 
@@ -115,35 +115,35 @@ namespace Chapter6.HelloWF
             {
                 XamlSchemaContext schema = _XamlStaticHelper.SchemaContext;
 
-                reader = XmlReader.Create(manifestResourceStream);
+                xmlReader = XmlReader.Create(manifestResourceStream);
 
-                XamlXmlReaderSettings settings = new XamlXmlReaderSettings();
+                XamlXmlReaderSettings readerSettings = new XamlXmlReaderSettings();
 
-                settings.LocalAssembly = Assembly.GetExecutingAssembly();
+                readerSettings.LocalAssembly = Assembly.GetExecutingAssembly();
 
-                settings.AllowProtectedMembersOnRoot = true;
+                readerSettings.AllowProtectedMembersOnRoot = true;
 
-                reader2 = new XamlXmlReader(reader, schema, settings);
+                xamlReader = new XamlXmlReader(xmlReader, schema, readerSettings);
 
-                XamlObjectWriterSettings settings3 = new XamlObjectWriterSettings();
+                XamlObjectWriterSettings writerSettings = new XamlObjectWriterSettings();
 
-                settings3.RootObjectInstance = this;
+                writerSettings.RootObjectInstance = this;
 
-                settings3.AccessLevel = System.Xaml.Permissions.XamlAccessLevel.PrivateAccessTo(typeof(Workflow1));
+                writerSettings.AccessLevel = System.Xaml.Permissions.XamlAccessLevel.PrivateAccessTo(typeof(Workflow1));
 
-                writer = new XamlObjectWriter(schema, settings3);
+                writer = new XamlObjectWriter(schema, writerSettings);
 
-                XamlServices.Transform(reader2, writer);
+                XamlServices.Transform(xamlReader, writer);
             }
             finally
             {
-                if (reader != null)
+                if (xmlReader != null)
                 {
-                    ((IDisposable)reader).Dispose();
+                    xmlReader.Dispose();
                 }
-                if (reader2 != null)
+                if (xamlReader != null)
                 {
-                    ((IDisposable)reader2).Dispose();
+                    ((IDisposable)xamlReader).Dispose();
                 }
                 if (writer != null)
                 {
@@ -162,10 +162,10 @@ namespace Chapter6.HelloWF
             int index = 0;
             while (index < manifestResourceNames.Length)
             {
-                string str = manifestResourceNames[index];
-                if (str.Contains(".Workflow1.g.xaml") || str.Equals("Workflow1.g.xaml"))
+                string currentName = manifestResourceNames[index];
+                if (currentName.Contains(".Workflow1.g.xaml") || currentName.Equals("Workflow1.g.xaml"))
                 {
-                    return str;
+                    return currentName;
                 }
                 index++;
             }
