@@ -20,11 +20,11 @@ namespace XamlStaticHelperNamespace
             {
                 XamlSchemaContext xsc = null;
 
-                if ((schemaContextField != null))
+                if (schemaContextField != null)
                 {
-                    xsc = ((XamlSchemaContext)(schemaContextField.Target));
+                    xsc = (XamlSchemaContext)schemaContextField.Target;
 
-                    if ((xsc != null))
+                    if (xsc != null)
                     {
                         return xsc;
                     }
@@ -32,7 +32,7 @@ namespace XamlStaticHelperNamespace
 
                 // With assemblies listed, the context resolves types only from them; otherwise it
                 // uses the default context.
-                if ((AssemblyList.Count > 0))
+                if (AssemblyList.Count > 0)
                 {
                     xsc = new XamlSchemaContext(AssemblyList);
                 }
@@ -54,7 +54,7 @@ namespace XamlStaticHelperNamespace
             get
             {
                 // Loads the assembly list once and keeps it for the process lifetime.
-                if ((assemblyListField == null))
+                if (assemblyListField == null)
                 {
                     assemblyListField = LoadAssemblies();
                 }
@@ -120,7 +120,7 @@ namespace XamlStaticHelperNamespace
             {
                 AssemblyName newAssemblyName = new AssemblyName(assemblyName.Name);
 
-                if ((publicKeyToken != null))
+                if (publicKeyToken != null)
                 {
                     newAssemblyName.SetPublicKeyToken(publicKeyToken);
                 }

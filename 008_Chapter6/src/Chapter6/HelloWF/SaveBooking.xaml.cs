@@ -68,7 +68,7 @@ namespace Chapter6.HelloWF
 
                 writerSettings.RootObjectInstance = this;
 
-                writerSettings.AccessLevel = (System.Xaml.Permissions.XamlAccessLevel.PrivateAccessTo(typeof(SaveBooking)));
+                writerSettings.AccessLevel = System.Xaml.Permissions.XamlAccessLevel.PrivateAccessTo(typeof(SaveBooking));
 
                 writer = new XamlObjectWriter(sc, writerSettings);
 
@@ -76,19 +76,19 @@ namespace Chapter6.HelloWF
             }
             finally
             {
-                if ((xmlReader != null))
+                if (xmlReader != null)
                 {
-                    ((IDisposable)(xmlReader)).Dispose();
+                    xmlReader.Dispose();
                 }
 
-                if ((reader != null))
+                if (reader != null)
                 {
-                    ((IDisposable)(reader)).Dispose();
+                    ((IDisposable)reader).Dispose();
                 }
 
-                if ((writer != null))
+                if (writer != null)
                 {
-                    ((IDisposable)(writer)).Dispose();
+                    ((IDisposable)writer).Dispose();
                 }
             }
         }
@@ -101,11 +101,11 @@ namespace Chapter6.HelloWF
         {
             string[] resourceNames = typeof(SaveBooking).Assembly.GetManifestResourceNames();
 
-            for (int nameIndex = 0; (nameIndex < resourceNames.Length); nameIndex = (nameIndex + 1))
+            for (int nameIndex = 0; nameIndex < resourceNames.Length; nameIndex++)
             {
                 string currentName = resourceNames[nameIndex];
 
-                if ((currentName.Contains(".SaveBooking.g.xaml") || currentName.Equals("SaveBooking.g.xaml")))
+                if (currentName.Contains(".SaveBooking.g.xaml") || currentName.Equals("SaveBooking.g.xaml"))
                 {
                     return currentName;
                 }
