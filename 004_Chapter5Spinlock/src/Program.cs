@@ -4,20 +4,20 @@ namespace Chapter5.Spinlock
 {
     class Program
     {
-        static System.Threading.SpinLock MySpinLock = new SpinLock();
+        static SpinLock MySpinLock = new SpinLock();
 
         static void Main(string[] args)
         {
-            bool flag = false;
+            bool lockTaken = false;
             try
             {
-                // Enter sets flag to true only once the lock is held, so an exception during
+                // Enter sets lockTaken to true only once the lock is held, so an exception during
                 // acquisition leaves it false.
-                MySpinLock.Enter(ref flag);
+                MySpinLock.Enter(ref lockTaken);
             }
             finally
             {
-                if (flag)
+                if (lockTaken)
                     MySpinLock.Exit();
             }
         }
