@@ -10,7 +10,7 @@ namespace Chapter03.COMandDLR {
 			Application WordApplication = (Application)Activator.CreateInstance(WordApplicationType); WordApplication.Visible = true;
 			// Optional COM parameters are passed by ref here, so Missing must sit in an object
 			// variable to let Word use each default.
-			object m = System.Reflection.Missing.Value;
+			object m = Missing.Value;
 			object filename = @"c:\test.txt";
 			object readOnly = true;  object visible = false;
 			// Arguments are positional: third is ReadOnly, twelfth is Visible, so this opens the
