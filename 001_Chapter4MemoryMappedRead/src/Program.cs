@@ -16,8 +16,8 @@ namespace Chapter4.MemoryMappedRead
                 {
                     // ReadString expects a length prefix before the text, so the writer must use
                     // BinaryWriter.Write(string).
-                    BinaryReader sr = new BinaryReader(vs);
-                    Console.WriteLine(sr.ReadString());
+                    BinaryReader reader = new BinaryReader(vs);
+                    Console.WriteLine(reader.ReadString());
                 }
                 // The key wait keeps the mapping open until a key is pressed.
                 Console.ReadKey();
